@@ -29,6 +29,12 @@ public partial class SoundManager : MonoBehaviour
         DEATH,
         NONE = 99
     }
+
+    public enum ENUM_VOICE
+    {
+        VOICE_0 = 0,
+        NONE = 99
+    }
     public SoundVolume volume = new SoundVolume();
     /// <summary>
     /// Logs an error and returns null when no SoundManager is in the scene, so callers would then

@@ -139,8 +139,9 @@ namespace UnityEngine {
 
         /// <summary>Builds a prefab: an asset that the scene, Find, tags and the loop never see.</summary>
         public static GameObject Prefab(Func<GameObject> build) {
+            var outer = asset;
             asset = true;
-            try { return build(); } finally { asset = false; }
+            try { return build(); } finally { asset = outer; }
         }
 
         /// <summary>Destroys every object, kept ones too, and resets time.</summary>
@@ -155,6 +156,7 @@ namespace UnityEngine {
 
         /// <summary>Builds the named scene now; its objects wake once all of them exist.</summary>
         public static void LoadScene(string name) {
+            System.Console.WriteLine("scene: " + name);
             Build(() => { scenes[name](); return null; });
         }
 

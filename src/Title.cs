@@ -144,9 +144,26 @@ public class Title : MonoBehaviour
 
     public void UnEnableButton()
     {
+        SetButtonInteractable(false);
     }
     public void EnableButton()
     {
+        SetButtonInteractable(true);
+    }
+
+    /// <summary>
+    /// タイトル直下のボタンだけを切り替える（ステージ選択のボタンは一段深いので対象外）
+    /// </summary>
+    private void SetButtonInteractable(bool interactable)
+    {
+        foreach (Transform child in transform)
+        {
+            Button button = child.GetComponent<Button>();
+            if (button != null)
+            {
+                button.interactable = interactable;
+            }
+        }
     }
 
 }

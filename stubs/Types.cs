@@ -2,6 +2,7 @@
 // transforms and vectors, time, random numbers, resources, PlayerPrefs (kept in a file),
 // sprites and the animator (nothing is drawn), audio (a line is printed, nothing is heard),
 // and the application (a URL is printed, not opened).
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -9,7 +10,8 @@ using System.Net;
 using System.Text.Json;
 
 namespace UnityEngine {
-    public class Transform : Component {
+    /// <summary>Enumerates its direct children.</summary>
+    public class Transform : Component, IEnumerable {
         internal Transform parent;
         internal readonly List<Transform> children = new List<Transform>();
         public Vector3 localPosition;
@@ -28,6 +30,8 @@ namespace UnityEngine {
             p?.children.Add(this);
             position = world;
         }
+
+        public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
     }
 
     public struct Vector2 {

@@ -260,3 +260,21 @@ public class GameTests {
         Assert.DoesNotContain("interstitial", Play.Commands("background", "foreground"));
     }
 }
+
+public class TitleButtonTests {
+    [Fact]
+    public void AnOpenWindowLocksTheTitlesOwnButtonsUntilItCloses() {
+        Play.ToTitle();
+        foreach (var window in new[] { "howto", "collection", "settings", "score" }) {
+            Play.Commands("click " + window);
+            Assert.Contains("button collection cannot be pressed", Play.Commands("click collection"));
+            Play.Commands("click close");
+            Assert.Contains("ad: interstitial 1 shows", Play.Commands("click collection"));
+            Play.Commands("click close");
+        }
+        Play.Commands("click start");
+        Assert.Contains("button howto cannot be pressed", Play.Commands("click howto"));
+        Play.Commands("click back", "click start", "click special", "wait 3.5");
+        Assert.True(Play.Manager.startFlag);
+    }
+}

@@ -53,7 +53,7 @@ public static class Host {
     }
 
     /// <summary>Runs frames for the given seconds at the frame rate.</summary>
-    public static void Wait(float seconds) {
+    static void Wait(float seconds) {
         for (int frames = (int)Math.Round(seconds * Application.targetFrameRate); frames > 0; frames--) Engine.Step();
     }
 

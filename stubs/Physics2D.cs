@@ -8,7 +8,6 @@ namespace UnityEngine {
     public class Rigidbody2D : Component {
         public Vector2 velocity;
         public float mass = 1;
-        public float gravityScale = 1;
 
         /// <summary>Adds force / mass times the step to the velocity.</summary>
         public void AddForce(Vector2 force) { velocity += force * (Time.deltaTime / mass); }
@@ -49,7 +48,7 @@ namespace UnityEngine {
             float dt = Time.deltaTime;
             var colliders = Engine.Live<BoxCollider2D>().ToArray();
             foreach (var body in Engine.Live<Rigidbody2D>()) {
-                body.velocity.y += Gravity * body.gravityScale * dt;
+                body.velocity.y += Gravity * dt;
                 body.transform.position += (Vector3)(body.velocity * dt);
                 var own = body.GetComponent<BoxCollider2D>();
                 if (own == null || own.isTrigger) continue;

@@ -56,15 +56,16 @@ namespace UnityEngine {
                     var (x, y) = Overlap(own, solid);
                     if (x <= 0 || y <= 0) continue;
                     var p = body.transform.position;
-                    float pushX = Bounds(own).min.x < Bounds(solid).min.x ? -x : x;
-                    float pushY = Bounds(own).min.y < Bounds(solid).min.y ? -y : y;
+                    Vector2 ownMin = Bounds(own).min, solidMin = Bounds(solid).min;
                     if (x < y) {
-                        p.x += pushX;
-                        if (body.velocity.x * pushX < 0) body.velocity.x = 0;
+                        float push = ownMin.x < solidMin.x ? -x : x;
+                        p.x += push;
+                        if (body.velocity.x * push < 0) body.velocity.x = 0;
                     }
                     else {
-                        p.y += pushY;
-                        if (body.velocity.y * pushY < 0) body.velocity.y = 0;
+                        float push = ownMin.y < solidMin.y ? -y : y;
+                        p.y += push;
+                        if (body.velocity.y * push < 0) body.velocity.y = 0;
                     }
                     body.transform.position = p;
                 }

@@ -80,7 +80,7 @@ static class Scenes {
         gameManager.popPlace = Obj("popPlace").transform;
         gameManager.ninjaPref = new GameObject[10];
         for (int i = 1; i < 10; i++) gameManager.ninjaPref[i] = Engine.Prefab(() => Ninja(i));
-        gameManager.door = Img("door", null, 280);
+        gameManager.door = Img("frontBack_door", null, 215, -112);
         gameManager.syutaPref = Engine.Prefab(() => Img("syuta"));
         gameManager.pusyuPref = Engine.Prefab(() => Img("pusyu"));
         gameManager.game = Obj("game");
@@ -169,7 +169,6 @@ static class Scenes {
 
         Obj("frontBack_station", null, 0, -172).AddComponent<GroundPiece>();
         Building();
-        Obj("frontBack_door", null, 215, -112);
         var floor = Obj("floor");
         floor.layer = GroundLayer;
         Box(floor, 10, 0.5f);

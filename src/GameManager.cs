@@ -243,6 +243,10 @@ public class GameManager : MonoBehaviour {
     /// ウィンドウ非表示           ウィンドウ表示
     /// </summary>
     public void Stop() {
+        //ゲームオーバーの1秒間は止めない（止めるとゲームオーバー後にゲームが動き出す）
+        if (gameStatus == STATUS.GAMEOVER) {
+            return;
+        }
         if (stop) {
             SoundManager.Instance.PlaySE(SoundManager.ENUM_SE.BUTTON, 0.7f);
             // Restores time before the shake restarts, since scaled tweens do not move while time

@@ -70,7 +70,7 @@ public class GameTests {
         Assert.NotNull(GameObject.Find("announce"));
         Assert.Null(GameObject.Find("title"));
         Play.Commands("wait 1.8");
-        Assert.Equal(-67f, GameObject.Find("door").transform.localPosition.x, 2);
+        Assert.Equal(-67f, GameObject.Find("frontBack_door").transform.localPosition.x, 2);
         Assert.NotNull(Play.Ninja);
         Play.Commands("wait 1");
         Assert.True(Manager.startFlag);
@@ -183,9 +183,12 @@ public class GameTests {
     [Fact]
     public void GameOverSavesABeatenBestShowsTheDistanceAndRetriesTitlesOrShares() {
         Play.ToTitle();
-        var output = Play.Commands("click start", "click normal", "wait 20");
+        var output = Play.Commands("click start", "click normal");
+        for (int frame = 0; frame < 600 && GameObject.Find("ah") == null; frame++) output += Play.Commands("wait 0.03");
         Assert.Contains("sound: death", output);
-        Assert.NotNull(GameObject.Find("ah"));
+        Play.Commands("click stop", "wait 1.5");
+        Assert.Null(GameObject.Find("stopWindow"));
+        Assert.Equal(GameManager.STATUS.GAMEOVER, Manager.gameStatus);
         string distance = Play.Get<Text>("distance").text;
         Assert.Equal(int.Parse(distance), PlayerPrefs.GetInt("distance_normal"));
         Assert.Contains("open URL: https://twitter.com/intent/tweet?&text=" + WWW.EscapeURL("きゅうこうモードで、" + distance + "メートル"), Play.Commands("click share"));
@@ -194,6 +197,9 @@ public class GameTests {
         Assert.DoesNotContain(GameObject.FindGameObjectsWithTag("movementObj"), o => o.name.StartsWith("g_"));
         Assert.Null(GameObject.Find("ah"));
         Assert.Null(GameObject.Find("gameOverWindow"));
+        Assert.Equal(215f, GameObject.Find("frontBack_door").transform.localPosition.x);
+        Play.Commands("wait 2.5");
+        Assert.Equal(-67f, GameObject.Find("frontBack_door").transform.localPosition.x, 2);
         PlayerPrefs.SetInt("distance_normal", 100000);
         Assert.Contains("sound: death", Play.Commands("wait 20"));
         Assert.Equal(100000, PlayerPrefs.GetInt("distance_normal"));

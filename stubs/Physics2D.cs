@@ -7,10 +7,9 @@ using System.Linq;
 namespace UnityEngine {
     public class Rigidbody2D : Component {
         public Vector2 velocity;
-        public float mass = 1;
 
-        /// <summary>Adds force / mass times the step to the velocity.</summary>
-        public void AddForce(Vector2 force) { velocity += force * (Time.deltaTime / mass); }
+        /// <summary>Adds force times the step to the velocity (a mass of 1).</summary>
+        public void AddForce(Vector2 force) { velocity += force * Time.deltaTime; }
     }
 
     public class Collider2D : Behaviour {

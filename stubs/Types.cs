@@ -110,8 +110,7 @@ namespace UnityEngine {
         public static Object Load(string path) => Engine.resources.TryGetValue(path, out var o) ? o : null;
 
         /// <summary>A sprite is a blank placeholder named by its path.</summary>
-        public static T Load<T>(string path) where T : Object =>
-            typeof(T) == typeof(Sprite) ? (T)(Object)new Sprite { name = path } : Load(path) as T;
+        public static T Load<T>(string path) where T : Object => (T)(Object)new Sprite { name = path };
     }
 
     public class Sprite : Object { }

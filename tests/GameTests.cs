@@ -225,13 +225,15 @@ public class GameTests {
         Assert.Null(GameObject.Find("compButton_007"));
     }
 
-    [Fact]
-    public void HowToOpensAndCloses() {
+    [Theory]
+    [InlineData("howto", "howToWindow(Clone)")]
+    [InlineData("score", "scoreWindow")]
+    public void HowToAndTheScoreWindowOpenAndClose(string button, string window) {
         Play.ToTitle();
-        Play.Commands("click howto");
-        Assert.NotNull(GameObject.Find("howToWindow(Clone)"));
+        Play.Commands("click " + button);
+        Assert.NotNull(GameObject.Find(window));
         Play.Commands("click close");
-        Assert.Null(GameObject.Find("howToWindow(Clone)"));
+        Assert.Null(GameObject.Find(window));
     }
 
     [Fact]
@@ -247,15 +249,6 @@ public class GameTests {
         Play.Commands("click settings");
         Assert.Equal(1.1f, GameObject.Find("kunoichi").transform.localScale.x);
         Assert.Equal(0.9f, GameObject.Find("ninja").transform.localScale.x);
-    }
-
-    [Fact]
-    public void TheScoreWindowOpensAndCloses() {
-        Play.ToTitle();
-        Play.Commands("click score");
-        Assert.NotNull(GameObject.Find("scoreWindow"));
-        Play.Commands("click close");
-        Assert.Null(GameObject.Find("scoreWindow"));
     }
 
     [Fact]

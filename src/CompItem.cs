@@ -36,7 +36,7 @@ public class CompItem : MonoBehaviour {
             // Saves the whole array at once, so the flag survives a restart. The key must match
             // GameManager.Awake.
             PlayerPrefsX.SetBoolArray("compleate", gameManager.compData);
-            GameObject obj = Instantiate(getPref) as GameObject;
+            GameObject obj = Instantiate(getPref);
             obj.GetComponent<GetObject>().ShowGet(other.gameObject);
             Destroy(this.gameObject);
         }

@@ -82,7 +82,7 @@ public class Complete : MonoBehaviour {
         int compNo = Random.Range(0, COMPLETE_OBJ_NUM);
         string compNoStr = compNo.ToString("000");
         float compPoPY = Random.Range(groundPoPY_1, groundPoPY_2);
-        GameObject obj = Instantiate(compPref, new Vector2(groundPoPX, compPoPY), Quaternion.identity) as GameObject;
+        GameObject obj = Instantiate(compPref, new Vector2(groundPoPX, compPoPY), Quaternion.identity);
         obj.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>(COMP_FILE_PATH + COMP_FILE_NAME + compNoStr);
 
         float speed = Random.Range(MIN_SPEED, MAX_SPEED);

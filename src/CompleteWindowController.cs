@@ -18,7 +18,7 @@ public class CompleteWindowController : MonoBehaviour {
 
     void Start() {
         //アドフリくんを表示
-        (GameObject.Find("AdfurikunManager").GetComponent<AdfurikunManager>()).ShowAdfurikunInters(1);
+        GameObject.Find("AdfurikunManager").GetComponent<AdfurikunManager>().ShowAdfurikunInters(1);
         // Tiles are built after the ad request, once every time the window opens.
         SetCompleteInfo();
     }

@@ -68,7 +68,7 @@ public class GameManager : MonoBehaviour {
         // Frame rate is fixed at 30 because item and player movement is counted per frame.
         Application.targetFrameRate = 30;
         gameStatus = STATUS.TITLE;
-        (GameObject.Find("AdfurikunUtility").GetComponent<AdfurikunUtility>()).showBannerAd(0);
+        GameObject.Find("AdfurikunUtility").GetComponent<AdfurikunUtility>().showBannerAd(0);
 	}
 	
 	// Update is called once per frame
@@ -126,7 +126,7 @@ public class GameManager : MonoBehaviour {
         announcePref.SetActive(false);
         
         //ぷしゅプレファブを生成
-        GameObject pusyu = Instantiate(pusyuPref) as GameObject;
+        GameObject pusyu = Instantiate(pusyuPref);
         pusyu.transform.SetParent(popPlace);
         pusyu.transform.localScale = new Vector2(2, 2);
         pusyu.transform.localPosition = Vector2.zero;
@@ -165,12 +165,12 @@ public class GameManager : MonoBehaviour {
         stop = false;   //止まるのをやめるぞ
         
         //隠れていた忍者が立ち上がり、ぴったし跳び出してくる。
-        GameObject ninja = Instantiate(ninjaPref[playerNum]) as GameObject;
+        GameObject ninja = Instantiate(ninjaPref[playerNum]);
         ninja.transform.position = new Vector2(-0.4f, 1.1f);
         yield return new WaitForSeconds(0.3f);
         
         //主太
-        GameObject syuta = Instantiate(syutaPref) as GameObject;
+        GameObject syuta = Instantiate(syutaPref);
         syuta.transform.SetParent(popPlace);
         syuta.transform.localPosition = new Vector2(-140, 210);
         syuta.transform.localScale = Vector2.one;
@@ -279,7 +279,7 @@ public class GameManager : MonoBehaviour {
             iTween.Stop();
 
             //ストップウィンドウを表示
-            GameObject window = Instantiate(stopWindowPref) as GameObject;
+            GameObject window = Instantiate(stopWindowPref);
             window.transform.SetParent(windowPlace);
             window.transform.localPosition = Vector2.zero;
             window.transform.localScale = Vector2.one;
@@ -295,7 +295,7 @@ public class GameManager : MonoBehaviour {
         //戻ってきた時
         if (!pauseStatus
             && gameStatus != STATUS.INGAME) {
-            (GameObject.Find("AdfurikunManager").GetComponent<AdfurikunManager>()).ShowAdfurikunInters(3);
+            GameObject.Find("AdfurikunManager").GetComponent<AdfurikunManager>().ShowAdfurikunInters(3);
         }
     }
 

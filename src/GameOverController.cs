@@ -14,7 +14,7 @@ public class GameOverController : MonoBehaviour {
         gameOverObj = GameObject.Find("gameoverLine").GetComponent<GameOverObj>();
         // Gives its Text to GameOverObj, which writes the distance into it.
         gameOverObj.distance = distance;
-        (GameObject.Find("AdfurikunManager").GetComponent<AdfurikunManager>()).ShowAdfurikunInters(2);
+        GameObject.Find("AdfurikunManager").GetComponent<AdfurikunManager>().ShowAdfurikunInters(2);
     }
 
     /// <summary>

@@ -63,7 +63,7 @@ public class GameOverObj : MonoBehaviour {
 			GameObject.Find ("gatangoton").SetActive (false);
 		}
 
-		gameOverString = Instantiate (ahPref) as GameObject;
+		gameOverString = Instantiate (ahPref);
 		gameOverString.name = "ah";
 		gameOverString.transform.position = new Vector2 (-0.3f, 0.6f);
 
@@ -118,7 +118,7 @@ public class GameOverObj : MonoBehaviour {
 		gameOverPref.SetActive(true);
 		// The copy is parented under windowPlace, and its local position and scale are reset so it
 		// sits in that slot whatever the prefab's own transform is.
-		GameObject gameOverWindow = Instantiate (gameOverPref) as GameObject;
+		GameObject gameOverWindow = Instantiate (gameOverPref);
 		gameOverWindow.transform.SetParent (windowPlace);
 		gameOverWindow.transform.localPosition = Vector2.zero;
 		gameOverWindow.transform.localScale = Vector2.one;
@@ -171,7 +171,7 @@ public class GameOverObj : MonoBehaviour {
 			Destroy (deletePillarObj);
 		}
 
-		GameObject building = Instantiate (buildingPref) as GameObject;
+		GameObject building = Instantiate (buildingPref);
 		building.name = "building";
 		building.transform.position = new Vector2 (-0.4768353f, 0.05621517f);
 

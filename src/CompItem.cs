@@ -16,10 +16,10 @@ public class CompItem : MonoBehaviour {
         gameManager = GameObject.Find("GameManager").GetComponent<GameManager>();
     }
 
-    public void SetSpeed(ArrayList compData) {
+    public void SetSpeed(ArrayList data) {
         // Casts must match what Complete adds: an int first, then a float.
-        compNo = (int)compData[0];
-        speed = (float)compData[1];
+        compNo = (int)data[0];
+        speed = (float)data[1];
     }
 
 	// Update is called once per frame

@@ -43,7 +43,7 @@ public class Pillar : MonoBehaviour {
 			if (popTimer < timer) {
 				timer = 0;
 				ResetPopTimer ();
-				PopGroundObject ();
+				PopPillar ();
 			}
 		}
 	}
@@ -70,7 +70,7 @@ public class Pillar : MonoBehaviour {
 	}
 
 	// 生成
-	private void PopGroundObject()
+	private void PopPillar()
 	{
 		// Speed is per frame and is handed to the spawned pillar through SendMessage.
 		switch (gameManager.gameMode) {
@@ -89,7 +89,7 @@ public class Pillar : MonoBehaviour {
 		}
 
 		// Pillars appear at x 1.5, nearer than ground pieces at 3.0.
-		GameObject ground = Instantiate(Resources.Load(PILLAR_FILE_PATH + PILLAR_PREF_NAME), new Vector2(pillarPoPX, pillarPoPY), Quaternion.identity) as GameObject;
-		ground.SendMessage("SetSpeed", moveSpeed);
+		GameObject pillar = Instantiate(Resources.Load(PILLAR_FILE_PATH + PILLAR_PREF_NAME), new Vector2(pillarPoPX, pillarPoPY), Quaternion.identity) as GameObject;
+		pillar.SendMessage("SetSpeed", moveSpeed);
 	}
 }

@@ -121,11 +121,11 @@ public static class PlayerPrefsX
 			return GetIntArray( key );
 		}
 		
-		int[] boolArray = new int[defaultSize];
+		int[] intArray = new int[defaultSize];
 		for( int i=0; i<defaultSize; i++ ) {
-			boolArray[i] = defaultValue;
+			intArray[i] = defaultValue;
 		}
-		return boolArray;
+		return intArray;
 	}
 
 
@@ -153,8 +153,8 @@ public static class PlayerPrefsX
 	// float の配列の取得
 	public static float[] GetFloatArray(string key) {
 		if (PlayerPrefs.HasKey(key)) {
-			string intArrayString = PlayerPrefs.GetString(key);
-			string[] tmp = intArrayString.Split("|"[0]);
+			string floatArrayString = PlayerPrefs.GetString(key);
+			string[] tmp = floatArrayString.Split("|"[0]);
 			float[] floatArray = new float[tmp.Length];
 			for (int i = 0; i < tmp.Length; ++i) {
 				floatArray[i] = Convert.ToSingle(tmp[i]);

@@ -2,14 +2,14 @@ using UnityEngine;
 
 public class StopController : MonoBehaviour
 {
-    private GameManager gameManger;
+    private GameManager gameManager;
     private GameOverObj gameOverObj;
     // Start is called before the first frame update
     void Start()
     {
         // Renamed on start so it can be found by the name "stopWindow".
         this.name = "stopWindow";
-        gameManger = GameObject.Find("GameManager").GetComponent<GameManager>();
+        gameManager = GameObject.Find("GameManager").GetComponent<GameManager>();
         gameOverObj = GameObject.Find("gameoverLine").GetComponent<GameOverObj>();
     }
 
@@ -25,7 +25,7 @@ public class StopController : MonoBehaviour
     public void Close()
     {
         SoundManager.Instance.PlaySE(SoundManager.ENUM_SE.BUTTON,0.7f);
-        gameManger.Stop();
+        gameManager.Stop();
     }
     
     public void Retry()

@@ -13,9 +13,6 @@ public class GameManager : MonoBehaviour {
 
     //ドアは更新途中にしか使ってないので、この名前はなんかビミョー…
     private const float START_DOOR_X = 280;
-    /// <summary>
-    /// Half-width vertical line.
-    /// </summary>
     private const float START_DOOR_CLOSE_X = -180;
 
     #region 各オブジェクト
@@ -81,8 +78,6 @@ public class GameManager : MonoBehaviour {
 
             //地上レベル1-2の分岐点
             if (time >= 30 && groundLevel == GROUND_LEVEL.GROUND_LEVEL_1) {
-                // These checks run in order, so a single frame past 60 s can only move up one
-                // level, and level 3 is reached on the next frame.
                 groundLevel = GROUND_LEVEL.GROUND_LEVEL_2;
             }
 

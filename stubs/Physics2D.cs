@@ -45,7 +45,7 @@ namespace UnityEngine {
 
         internal static void Step() {
             float dt = Time.deltaTime;
-            var colliders = Engine.Live<BoxCollider2D>().ToArray();
+            var colliders = Engine.Live<BoxCollider2D>();
             foreach (var body in Engine.Live<Rigidbody2D>()) {
                 body.velocity.y += Gravity * dt;
                 body.transform.position += (Vector3)(body.velocity * dt);

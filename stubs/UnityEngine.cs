@@ -50,7 +50,7 @@ namespace UnityEngine {
         internal bool keep;
         public string tag = "Untagged";
         public int layer;
-        public bool activeSelf { get; private set; } = true;
+        internal bool activeSelf { get; private set; } = true;
         public Transform transform { get; }
 
         public GameObject(string name) {
@@ -270,7 +270,7 @@ namespace UnityEngine {
             return true;
         }
 
-        internal static IEnumerable<T> Live<T>() where T : Component =>
+        internal static T[] Live<T>() where T : Component =>
             objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).Where(c => !(c is Behaviour b) || b.enabled).ToArray();
 
         /// <summary>One frame: Start, Update, coroutines, LateUpdate (tweens), physics, then destroys and a pending scene load.</summary>
